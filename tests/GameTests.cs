@@ -5,8 +5,6 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Program;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class GameTests
 {
 	// Loads a scene as the start builds it, with the clock at 0.
