@@ -62,7 +62,7 @@ public static class Program
 		}
 	}
 
-	public static List<Spike_Movement> Spikes() => Engine.objects.Select(o => o.GetComponent<Spike_Movement>()).Where(s => s != null).ToList();
+	public static List<Spike_Movement> Spikes() => Engine.Components<Spike_Movement>();
 
 	public static void Main()
 	{

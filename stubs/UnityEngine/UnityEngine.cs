@@ -11,7 +11,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public static T FindObjectOfType<T>() where T : Object => Engine.objects.SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => Engine.Components<T>().FirstOrDefault();
 
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
@@ -164,7 +164,8 @@ namespace UnityEngine
 		private static readonly HashSet<(Rigidbody2D, Rigidbody2D)> touching = new();
 		private static float unsimulated;
 
-		private static List<MonoBehaviour> Behaviours => objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+		// The components of type T on the objects of the running scene.
+		public static List<T> Components<T>() => objects.SelectMany(o => o.components).OfType<T>().ToList();
 
 		private static void Send(MonoBehaviour behaviour, string message, params object[] args)
 		{
@@ -183,7 +184,7 @@ namespace UnityEngine
 		// Runs one frame of the given real length.
 		public static void Frame(float seconds)
 		{
-			foreach (MonoBehaviour behaviour in Behaviours.Where(b => !b.started))
+			foreach (MonoBehaviour behaviour in Components<MonoBehaviour>().Where(b => !b.started))
 			{
 				behaviour.started = true;
 				Send(behaviour, "Start");
@@ -193,13 +194,13 @@ namespace UnityEngine
 			Time.timeSinceLevelLoad += step;
 			for (unsimulated += step; unsimulated >= Time.fixedDeltaTime; unsimulated -= Time.fixedDeltaTime)
 			{
-				Behaviours.ForEach(b => Send(b, "FixedUpdate"));
+				Components<MonoBehaviour>().ForEach(b => Send(b, "FixedUpdate"));
 				Physics();
 			}
 			// Routines started in Update wait for the next frame.
 			var waiting = routines;
 			routines = new();
-			Behaviours.ForEach(b => Send(b, "Update"));
+			Components<MonoBehaviour>().ForEach(b => Send(b, "Update"));
 			routines.AddRange(waiting.Where(r => r.until > Time.time));
 			waiting.Where(r => r.until <= Time.time).ToList().ForEach(r => Resume(r.routine));
 			objects.RemoveAll(destroyed.Contains);
@@ -219,7 +220,7 @@ namespace UnityEngine
 		// Moves the bodies, then tells both sides of each new overlap of two unit boxes.
 		private static void Physics()
 		{
-			List<Rigidbody2D> bodies = objects.SelectMany(o => o.components).OfType<Rigidbody2D>().ToList();
+			List<Rigidbody2D> bodies = Components<Rigidbody2D>();
 			bodies.ForEach(b => b.Step(Time.fixedDeltaTime));
 			foreach (Rigidbody2D a in bodies)
 			{
