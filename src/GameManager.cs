@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
 	private IEnumerator RestartLevel()
 	{
 		Time.timeScale = 1f/slowTimeFactor; //Time before restart scene mk 1 & 2, 1 second in regular time, 10 second in slo mo
-		Time.fixedDeltaTime /= slowTimeFactor; //Prevents jagged movement because of timescale not working with fixed update 
+		Time.fixedDeltaTime = beforeDeltaTime / slowTimeFactor; //Prevents jagged movement because of timescale not working with fixed update 
 		// WaitForSeconds runs on scaled time, so with factor 10 this waits 0.1 game seconds, about
 		// 1 real second.
 		yield return new WaitForSeconds(1f/slowTimeFactor);
@@ -40,6 +40,8 @@ public class GameManager : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape)) //Press escape to get back to the menu
 		{
+			Time.timeScale = 1f;
+			Time.fixedDeltaTime = beforeDeltaTime;
 			SceneManager.LoadScene("Main_Menu");
 		}
 	}

@@ -23,7 +23,7 @@ public class Spike_Spawner : MonoBehaviour
 	// Update is called once per frame
 	private void Update()
 	{
-		// Started every frame, but only spawns once Time.time passes timeToSpawn, which is pushed
+		// Started every frame, but only spawns once Time.timeSinceLevelLoad passes timeToSpawn, which is pushed
 		// ahead at the first spawn.
 		StartCoroutine(SpawnManager());
 		if (Time.timeSinceLevelLoad > time)
@@ -58,16 +58,14 @@ public class Spike_Spawner : MonoBehaviour
 	IEnumerator SpawnManager()
 	{
 		
-		// Uses Time.time, which does not reset on scene reload, while the level up timer uses
-		// timeSinceLevelLoad.
-		if (Time.time >= timeToSpawn)
+		if (Time.timeSinceLevelLoad >= timeToSpawn)
 		{
 			// Spawns numSpikes obstacles per wave with a random gap of up to 0.6 seconds between
 			// them.
 			for (int j = numSpikes; j > 0; j--)
 			{
 				SpawnSpikes();
-				timeToSpawn = Time.time + timeBetweenSpawns;
+				timeToSpawn = Time.timeSinceLevelLoad + timeBetweenSpawns;
 				yield return new WaitForSeconds(Random.Range(0f, .6f));
 			}
 

@@ -35,10 +35,12 @@ public class GameTests
 	[Fact]
 	public void EscapeGoesBackToTheMenu()
 	{
-		Load<GameManager>("Game2");
+		GameManager manager = Load<GameManager>("Game2");
+		Engine.Frame(0f);
+		manager.EndGame();
 		Input.keysDown.Add(KeyCode.Escape);
 		Engine.Frame(1f / 60f);
-		Assert.Equal("Main_Menu", SceneManager.GetActiveScene().name);
+		Assert.Equal(("Main_Menu", 1f, 0.02f), (SceneManager.GetActiveScene().name, Time.timeScale, Time.fixedDeltaTime));
 	}
 
 	[Fact]
