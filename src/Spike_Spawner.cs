@@ -23,8 +23,8 @@ public class Spike_Spawner : MonoBehaviour
 	// Update is called once per frame
 	private void Update()
 	{
-		// Started every frame, but only spawns once Time.timeSinceLevelLoad passes timeToSpawn, which is pushed
-		// ahead at the first spawn.
+		// Started every frame, but only spawns once Time.timeSinceLevelLoad passes timeToSpawn, which is
+		// pushed ahead at the first spawn.
 		StartCoroutine(SpawnManager());
 		if (Time.timeSinceLevelLoad > time)
         {

@@ -11,7 +11,6 @@ public class GameTests
 	private static T Load<T>(string scene) where T : Object
 	{
 		AddScenes();
-		Time.time = 0f;
 		Input.axes.Clear();
 		SceneManager.LoadScene(scene);
 		Engine.Frame(0f);

@@ -123,7 +123,7 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time, timeSinceLevelLoad, timeScale = 1f, fixedDeltaTime = 0.02f;
+		public static float timeSinceLevelLoad, timeScale = 1f, fixedDeltaTime = 0.02f;
 	}
 
 	public enum KeyCode
@@ -177,7 +177,7 @@ namespace UnityEngine
 		{
 			if (routine.MoveNext())
 			{
-				routines.Add((routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0f)));
+				routines.Add((routine, Time.timeSinceLevelLoad + ((routine.Current as WaitForSeconds)?.seconds ?? 0f)));
 			}
 		}
 
@@ -190,7 +190,6 @@ namespace UnityEngine
 				Send(behaviour, "Start");
 			}
 			float step = seconds * Time.timeScale;
-			Time.time += step;
 			Time.timeSinceLevelLoad += step;
 			for (unsimulated += step; unsimulated >= Time.fixedDeltaTime; unsimulated -= Time.fixedDeltaTime)
 			{
@@ -201,8 +200,8 @@ namespace UnityEngine
 			var waiting = routines;
 			routines = new();
 			Components<MonoBehaviour>().ForEach(b => Send(b, "Update"));
-			routines.AddRange(waiting.Where(r => r.until > Time.time));
-			waiting.Where(r => r.until <= Time.time).ToList().ForEach(r => Resume(r.routine));
+			routines.AddRange(waiting.Where(r => r.until > Time.timeSinceLevelLoad));
+			waiting.Where(r => r.until <= Time.timeSinceLevelLoad).ToList().ForEach(r => Resume(r.routine));
 			objects.RemoveAll(destroyed.Contains);
 			destroyed.Clear();
 			Input.keysDown.Clear();
