@@ -10,21 +10,21 @@ public class Score : MonoBehaviour
 	private void Start()
 	{
 		// Reset so a reloaded level shows 0 before the first Update.
-		scoreText.GetComponent<Text>().text = "0";
+		scoreText.text = "0";
 	} 
 
 	// Update is called once per frame
 	private void Update()
 	{
-		scoreText.GetComponent<Text>().text = score.ToString();
+		scoreText.text = score.ToString();
 		//Changes text size according to the amount of digits in score value 
 		if (score > 999)
 		{
-			scoreText.GetComponent<Text>().fontSize = 250;
+			scoreText.fontSize = 250;
 		}
 		if (score > 9999)
         {
-			scoreText.GetComponent<Text>().fontSize = 200;
+			scoreText.fontSize = 200;
 		}
 
 	}

@@ -19,9 +19,9 @@ public class Spike_Movement : MonoBehaviour
 		speed += Time.timeSinceLevelLoad / speedUpFactor; //Speed increases with game duration
 		// Each new obstacle shortens the spawn gap by time over factor squared, 40/400 = 0.1 at 40
 		// seconds, only while the gap exceeds 1.
-		if (FindObjectOfType<Spike_Spawner>().GetComponent<Spike_Spawner>().timeBetweenSpawns > 1f)
+		if (FindObjectOfType<Spike_Spawner>().timeBetweenSpawns > 1f)
 		{
-			FindObjectOfType<Spike_Spawner>().GetComponent<Spike_Spawner>().timeBetweenSpawns -= Time.timeSinceLevelLoad / speedUpFactor / speedUpFactor;
+			FindObjectOfType<Spike_Spawner>().timeBetweenSpawns -= Time.timeSinceLevelLoad / speedUpFactor / speedUpFactor;
 		}
 		//location 0 is from the top, 1 is from the bottom, 2 is from left 3 is from right 
 		if (transform.position.y > 5f)
