@@ -14,7 +14,7 @@ public class Spike_Spawner : MonoBehaviour
 	/// <summary>
 	/// Next timeSinceLevelLoad at which numSpikes grows; pushed 10 seconds ahead each time.
 	/// </summary>
-	private float time = 10f; //Initial time to trigger level up 
+	private float levelUpTime = 10f; //Initial time to trigger level up 
 	public float spawnLocation;
 
 	[SerializeField]
@@ -26,9 +26,9 @@ public class Spike_Spawner : MonoBehaviour
 		// Started every frame, but only spawns once Time.timeSinceLevelLoad passes timeToSpawn, which is
 		// pushed ahead at the first spawn.
 		StartCoroutine(SpawnManager());
-		if (Time.timeSinceLevelLoad > time)
+		if (Time.timeSinceLevelLoad > levelUpTime)
         {
-			time = Time.timeSinceLevelLoad + 10f;
+			levelUpTime = Time.timeSinceLevelLoad + 10f;
 			numSpikes += 1;
         }
 	}
