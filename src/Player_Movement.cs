@@ -18,8 +18,8 @@ public class Player_Movement : MonoBehaviour
 {
 		// Axis input runs from -1 to 1, so one step moves at most speed times the fixed step on
 		// each axis.
-		Vector2 d = new Vector2 (Input.GetAxis ("Horizontal") * Time.fixedDeltaTime * speed, Input.GetAxis ("Vertical") * Time.fixedDeltaTime * speed);
-		Vector2 newPosition = rb.position + Vector2.right * d.x + Vector2.up * d.y;
+		Vector2 movement = new Vector2 (Input.GetAxis ("Horizontal") * Time.fixedDeltaTime * speed, Input.GetAxis ("Vertical") * Time.fixedDeltaTime * speed);
+		Vector2 newPosition = rb.position + Vector2.right * movement.x + Vector2.up * movement.y;
 		// Clamping the target before MovePosition keeps the piece inside a field of 2 by mapWidth
 		// and 2 by mapHeight.
 		newPosition.x = Mathf.Clamp(newPosition.x, -mapWidth, mapWidth); //Clamp movement to the map
